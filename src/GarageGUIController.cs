@@ -1,0 +1,75 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+
+public class GarageGUIController : MonoBehaviour
+{
+	public GameObject selectBtn;
+	public GameObject priceLbl;
+	public GameObject buyBtn;
+	public GameObject lockIcon;
+	public Text money;
+	public GameObject noMoney;
+
+	private string prefacePrice = "Price: ";
+
+	/// <summary>
+	/// A locked car shows its price, the buy button and the lock icon, and hides the select button.
+	/// </summary>
+	public void CarLocked(bool locked)
+	{
+		selectBtn.SetActive(!locked);
+		priceLbl.SetActive(locked);
+		buyBtn.SetActive(locked);
+		lockIcon.SetActive(locked);
+	}
+
+	public void SetPrice(int price)
+	{
+		priceLbl.GetComponent<Text>().text = prefacePrice+price;
+	}
+
+	public void CarSelected(bool selected)
+	{
+	}
+
+	public void ShowMoney(string text)
+	{
+		money.text = text;
+	}
+
+	public void ShowMoney(string message, Color clr)
+	{
+		money.text = message;
+		StartCoroutine("ChangeColor", clr);
+	}
+	
+	IEnumerator ChangeColor(Color clr)
+	{
+		Color tmpColor = money.color;
+		money.color = clr;
+		
+		yield return new WaitForSeconds(1f);
+		
+		money.color = tmpColor;
+	}
+
+	public void ShowNoMoney()
+	{
+		// While the banner is showing, more taps are ignored. This stops a second coroutine from
+		// starting and hiding the banner early.
+		if ( !noMoney.activeSelf )
+		{
+			StartCoroutine("NoMoneyCoroutine");
+		}
+	}
+
+	IEnumerator NoMoneyCoroutine()
+	{
+		noMoney.SetActive(true);
+
+		yield return new WaitForSeconds(5f);
+		
+		noMoney.SetActive(false);
+	}
+}
