@@ -8,6 +8,22 @@ public enum Market{
 	AppStore
 }
 
+public enum Location{
+	MainMenu,
+	Garage,
+	Loading,
+	Pause,
+	MissionEnd,
+	InGame
+}
+
+// In rotation order: AdsManager turns to the next network by adding one.
+public enum Ads{
+	AdColony,
+	UnityAds,
+	Chartboost
+}
+
 /// <summary>
 /// Single ad manager that survives scene loads. It picks network ids by market, runs the cooldown
 /// between ads, and rotates video networks after each shown ad.

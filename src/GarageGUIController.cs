@@ -29,8 +29,12 @@ public class GarageGUIController : MonoBehaviour
 		priceLbl.GetComponent<Text>().text = prefacePrice+price;
 	}
 
+	/// <summary>
+	/// The car that is already the chosen one shows no select button.
+	/// </summary>
 	public void CarSelected(bool selected)
 	{
+		selectBtn.SetActive(!selected);
 	}
 
 	public void ShowMoney(string text)
