@@ -28,8 +28,8 @@ public class CarList : MonoBehaviour {
 			
 		}
 		
-		if(PlayerPrefs.HasKey("playerCar")){
-			currentCar=PlayerPrefs.GetInt("playerCar");
+		if(PlayerPrefs.HasKey("SelectedCarIndex")){
+			currentCar=PlayerPrefs.GetInt("SelectedCarIndex");
 		}
 		
 		ShowCar(currentCar);
@@ -79,7 +79,7 @@ public class CarList : MonoBehaviour {
 	}
 	
 	public void  ChooseCar (){
-		PlayerPrefs.SetInt("playerCar",currentCar);
+		PlayerPrefs.SetInt("SelectedCarIndex",currentCar);
 		Application.LoadLevel("menu");
 	}
 
