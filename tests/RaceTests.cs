@@ -83,12 +83,15 @@ public class RaceTests : GameTest
 
 		Assert.Equal("2 /2", TextOf("Position"));
 
-		for ( int z = 85; z > 0; z -= 10 )
+		// Back by 10 every half second: no warning within 1.5 s, the warning well after 2 s.
+		for ( int z = 85; z > 30; z -= 10 )
 		{
 			Run("move Car0 0 0 " + z, "wait 0.48");
+			if ( z >= 65 || z <= 35 )
+			{
+				Assert.Equal(z <= 35, (bool)Find("WrongWay"));
+			}
 		}
-
-		Assert.True(Find("WrongWay"));
 
 		Run("move Car0 0 0 50", "wait 0.5");
 
