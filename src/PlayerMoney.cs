@@ -28,11 +28,12 @@ public class PlayerMoney : MonoBehaviour
 	/// </summary>
 	public void AddMoney(int amount, bool silent)
 	{
-		PlayerPrefs.SetInt(moneyKey, GetMoney() + amount);
+		int money = GetMoney() + amount;
+		PlayerPrefs.SetInt(moneyKey, money);
 
 		if ( !silent )
 		{
-			string text = GetMoney().ToString();
+			string text = money.ToString();
 			Color clr = ( amount < 0 ) ? lossColor : gainColor;
 			GUIController guiCtrl = GetComponent<GUIController>();
 
