@@ -109,8 +109,8 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Every active object by name, with its text; or one object, active or not, with its text,
-	/// position and rotation.
+	/// Every active object by name, with its text; or one object, active or not, with its text and
+	/// its colour, position and rotation.
 	/// </summary>
 	static void Show(string name)
 	{
@@ -124,7 +124,8 @@ public static class Program
 		}
 		GameObject one = Engine.Objects.OrderBy(o => !o.activeInHierarchy).FirstOrDefault(o => o.name == name);
 		Console.WriteLine(one == null ? "No object " + name : one.name + ( one.activeInHierarchy ? " (active)" : " (inactive)" )
-			+ TextOf(one) + " at " + one.transform.position + " rotation " + one.transform.rotation);
+			+ TextOf(one) + ( one.GetComponent<Text>() ? " in " + one.GetComponent<Text>().color : "" )
+			+ " at " + one.transform.position + " rotation " + one.transform.rotation);
 	}
 
 	static string TextOf(GameObject go)

@@ -339,6 +339,8 @@ namespace UnityEngine
 		public static Color green => new Color(0f, 1f, 0f);
 
 		public static Color white => new Color(1f, 1f, 1f);
+
+		public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
 	}
 
 	/// <summary>
