@@ -23,8 +23,11 @@ public class GUIController : MonoBehaviour
 	public GameObject floatingMessages;
 	public GameObject expandingMessages;
 
+	private Color moneyColor;
+
 	void Start()
 	{
+		moneyColor = money.color;
 	}
 
 	public void PlayerWin()
@@ -76,19 +79,17 @@ public class GUIController : MonoBehaviour
 	public void ShowMoney(string message, Color clr)
 	{
 		money.text = message;
-		// Started by name. After 1 second the coroutine puts back the color the text had when it
-		// began.
+		// Started by name. After 1 second the coroutine puts back the color the text had at Start.
 		StartCoroutine("ChangeColor", clr);
 	}
 
 	IEnumerator ChangeColor(Color clr)
 	{
-		Color tmpColor = money.color;
 		money.color = clr;
 
 		yield return new WaitForSeconds(1f);
 
-		money.color = tmpColor;
+		money.color = moneyColor;
 	}
 
 	public void ShowFloatingMessage(string msg)

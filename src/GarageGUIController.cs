@@ -12,6 +12,12 @@ public class GarageGUIController : MonoBehaviour
 	public GameObject noMoney;
 
 	private string prefacePrice = "Price: ";
+	private Color moneyColor;
+
+	void Start()
+	{
+		moneyColor = money.color;
+	}
 
 	/// <summary>
 	/// A locked car shows its price, the buy button and the lock icon, and hides the select button.
@@ -50,12 +56,11 @@ public class GarageGUIController : MonoBehaviour
 	
 	IEnumerator ChangeColor(Color clr)
 	{
-		Color tmpColor = money.color;
 		money.color = clr;
 		
 		yield return new WaitForSeconds(1f);
 		
-		money.color = tmpColor;
+		money.color = moneyColor;
 	}
 
 	public void ShowNoMoney()

@@ -1,6 +1,7 @@
 using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.UI;
 using Xunit;
 
 public class GarageTests : GameTest
@@ -78,6 +79,10 @@ public class GarageTests : GameTest
 			"AdColony: rewarded video in adcolonyZoneV4VC_GP",
 			"Unity Ads: rewarded video in unityadsZoneV4VC_GP",
 			"Chartboost: rewarded video at Default" }, Lines("rewarded video"));
+
+		Run("wait 1.1");
+
+		Assert.Equal(Color.white, Find("Money").GetComponent<Text>().color);
 	}
 
 	[Fact]

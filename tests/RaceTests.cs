@@ -35,8 +35,11 @@ public class RaceTests : GameTest
 		Assert.Equal("100", TextOf("Money"));
 		Assert.Null(Find("FinishLine"));
 
-		Run("move Car1 0 0 200", "enter Waypoint1 CarCollider", "enter Checkpoint2 CarCollider",
-			"move Car1 0 0 300", "enter Waypoint2 CarCollider", "wait 0.5", "enter FinishLine CarCollider", "wait 1.1");
+		Run("move Car1 0 0 200", "enter Waypoint1 CarCollider", "enter Checkpoint2 CarCollider", "wait 1.1");
+
+		Assert.Equal(Color.white, Find("Money").GetComponent<Text>().color);
+
+		Run("move Car1 0 0 300", "enter Waypoint2 CarCollider", "wait 0.5", "enter FinishLine CarCollider", "wait 1.1");
 
 		Assert.True(Find("WinPanel"));
 		Assert.False(Find("LosePanel"));
