@@ -119,10 +119,12 @@ public class PositionSystem : MonoBehaviour
 		{
 			for ( int c=0; c<carDist.Length; c++ )
 			{
-				// Cars are found again by matching the exact float value.
+				// Cars are found again by matching the exact float value. A matched car's value is
+				// set to NaN, which equals nothing, so a tie goes on to the next car.
 				if ( dist[i] == carDist[c] )
 				{
 					car[c].GetComponent<CarPosition>().SetPosition(i+1, car.Length);
+					carDist[c] = float.NaN;
 					break;
 				}
 			}

@@ -78,6 +78,10 @@ public class RaceTests : GameTest
 
 		Assert.Equal("2 /2", TextOf("Position"));
 
+		Run("move Car0 5 0 10", "wait 0.5");
+
+		Assert.Equal("1 /2", TextOf("Position"));
+
 		Run("move Car0 0 0 95", "wait 0.5");
 
 		Assert.Equal("1 /2", TextOf("Position"));
