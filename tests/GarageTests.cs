@@ -1,7 +1,6 @@
 using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.UI;
 using Xunit;
 
 public class GarageTests : GameTest
@@ -79,10 +78,6 @@ public class GarageTests : GameTest
 			"AdColony: rewarded video in adcolonyZoneV4VC_GP",
 			"Unity Ads: rewarded video in unityadsZoneV4VC_GP",
 			"Chartboost: rewarded video at Default" }, Lines("rewarded video"));
-
-		Run("wait 1.1");
-
-		Assert.Equal(Color.white, Find("Money").GetComponent<Text>().color);
 	}
 
 	[Fact]

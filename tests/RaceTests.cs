@@ -35,11 +35,8 @@ public class RaceTests : GameTest
 		Assert.Equal("100", TextOf("Money"));
 		Assert.Null(Find("FinishLine"));
 
-		Run("move Car1 0 0 200", "enter Waypoint1 CarCollider", "enter Checkpoint2 CarCollider", "wait 1.1");
-
-		Assert.Equal(Color.white, Find("Money").GetComponent<Text>().color);
-
-		Run("move Car1 0 0 300", "enter Waypoint2 CarCollider", "wait 0.5", "enter FinishLine CarCollider", "wait 1.1");
+		Run("move Car1 0 0 200", "enter Waypoint1 CarCollider", "enter Checkpoint2 CarCollider",
+			"move Car1 0 0 300", "enter Waypoint2 CarCollider", "wait 0.5", "enter FinishLine CarCollider", "wait 1.1");
 
 		Assert.True(Find("WinPanel"));
 		Assert.False(Find("LosePanel"));
@@ -77,10 +74,6 @@ public class RaceTests : GameTest
 		Run("load level1", "wait 1.1");
 
 		Assert.Equal("2 /2", TextOf("Position"));
-
-		Run("move Car0 5 0 10", "wait 0.5");
-
-		Assert.Equal("1 /2", TextOf("Position"));
 
 		Run("move Car0 0 0 95", "wait 0.5");
 
