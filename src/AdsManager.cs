@@ -269,72 +269,72 @@ public class AdsManager : MonoBehaviour {
 	/// cached for next time.
 	/// </summary>
 	public bool ShowAdsReward(){
-		bool avaiable = false;
+		bool available = false;
 
 		switch(curAdsV4VCId){
 		case Ads.AdColony:
 			if(AdColony.IsV4VCAvailable(adcolonyZoneV4VC)){
-				avaiable = true;
+				available = true;
 				AdColony.OfferV4VC(true,adcolonyZoneV4VC);
 
 				if(!Chartboost.hasRewardedVideo(CBLocation.Default))
 					Chartboost.cacheRewardedVideo(CBLocation.Default);
 
 			}else if(MarketUsingUnityAds() && UnityAdsHelper.IsReady(unityadsZoneV4VC)){
-				avaiable = true;
+				available = true;
 				UnityAdsHelper.ShowAd(unityadsZoneV4VC,RewardUser);
 	
 				if(!Chartboost.hasRewardedVideo(CBLocation.Default))
 					Chartboost.cacheRewardedVideo(CBLocation.Default);
 
 			}else if(Chartboost.hasRewardedVideo(CBLocation.Default)){
-				avaiable = true;
+				available = true;
 				Chartboost.showRewardedVideo(CBLocation.Default);
 			}else{
 				if(!Chartboost.hasRewardedVideo(CBLocation.Default))
 					Chartboost.cacheRewardedVideo(CBLocation.Default);
 
-				avaiable = false;
+				available = false;
 			}
 			break;
 		case Ads.UnityAds:
 			if(MarketUsingUnityAds() && UnityAdsHelper.IsReady(unityadsZoneV4VC)){
-				avaiable = true;
+				available = true;
 				UnityAdsHelper.ShowAd(unityadsZoneV4VC,RewardUser);
 
 				if(!Chartboost.hasRewardedVideo(CBLocation.Default))
 					Chartboost.cacheRewardedVideo(CBLocation.Default);
 
 			}else if(AdColony.IsV4VCAvailable(adcolonyZoneV4VC)){
-				avaiable = true;
+				available = true;
 				AdColony.OfferV4VC(true,adcolonyZoneV4VC);
 
 				if(!Chartboost.hasRewardedVideo(CBLocation.Default))
 					Chartboost.cacheRewardedVideo(CBLocation.Default);
 
 			}else if(Chartboost.hasRewardedVideo(CBLocation.Default)){
-				avaiable = true;
+				available = true;
 				Chartboost.showRewardedVideo(CBLocation.Default);
 			}else{
 				if(!Chartboost.hasRewardedVideo(CBLocation.Default))
 					Chartboost.cacheRewardedVideo(CBLocation.Default);
 
-				avaiable = false;
+				available = false;
 			}
 			break;
 		case Ads.Chartboost:
 			if(Chartboost.hasRewardedVideo(CBLocation.Default)){
-				avaiable = true;
+				available = true;
 				Chartboost.showRewardedVideo(CBLocation.Default);
 			}else if(MarketUsingUnityAds() && UnityAdsHelper.IsReady(unityadsZoneV4VC)){
-				avaiable = true;
+				available = true;
 				UnityAdsHelper.ShowAd(unityadsZoneV4VC,RewardUser);
 
 				if(!Chartboost.hasRewardedVideo(CBLocation.Default))
 					Chartboost.cacheRewardedVideo(CBLocation.Default);
 
 			}else if(AdColony.IsV4VCAvailable(adcolonyZoneV4VC)){
-				avaiable = true;
+				available = true;
 				AdColony.OfferV4VC(true,adcolonyZoneV4VC);
 
 				if(!Chartboost.hasRewardedVideo(CBLocation.Default))
@@ -344,7 +344,7 @@ public class AdsManager : MonoBehaviour {
 				if(!Chartboost.hasRewardedVideo(CBLocation.Default))
 					Chartboost.cacheRewardedVideo(CBLocation.Default);
 				
-				avaiable = false;
+				available = false;
 			}
 			break;
 		}
@@ -355,7 +355,7 @@ public class AdsManager : MonoBehaviour {
 			curAdsV4VCId = Ads.AdColony;
 		}
 
-		return avaiable;
+		return available;
 	}
 		
 	/// <summary>
