@@ -46,7 +46,7 @@ public class CarPosition : MonoBehaviour {
 	public void  SetPosition ( int pos , int count  ){
 		
 		if(gameObject.tag=="Player"){
-			guiCtrl.ShowPosition((pos)+" /"+count);
+			guiCtrl.ShowPosition(pos+" /"+count);
 			gameCtrl.SetPlayerPos(pos);
 		}
 	}
