@@ -119,7 +119,7 @@ public class GarageController : MonoBehaviour
 			// The key looks like "Car2Open", and the value 1 marks a bought car. This only ever
 			// turns a lock off.
 			int isOpen = PlayerPrefs.GetInt("Car"+curCarIndex+"Open", 0);
-			carLocked.carLocked = ( isOpen == 1 ) ? false : true;
+			carLocked.carLocked = isOpen != 1;
 		}
 
 		if ( carLocked.carLocked )
